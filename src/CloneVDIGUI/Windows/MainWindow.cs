@@ -50,6 +50,7 @@ namespace lorvalia.Ralsanor.CloneVDIGUI {
             lblVersionInfo.Visible = true;
 
             cboHDFormat.DataSource = VBoxImageFormatType.GetAvailableTypes();
+            this.cboHDFormat.SelectedItem = null;
             this.reloadVBoxHDList();
 
             this.enableFeaturesOnVersion();

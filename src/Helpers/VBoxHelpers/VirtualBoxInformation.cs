@@ -61,7 +61,7 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.VBoxHelpers
             vbInstallDir = checkVboxDir(vbInstallDir);
             if (!string.IsNullOrEmpty(vbInstallDir))
             {
-              defInstInfo = info;
+              defInstInfo = new VBoxInstallInformation(info.VersionInfo, info.RegistryNode, vbInstallDir);
               break;
             }
           }
