@@ -13,19 +13,24 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.Tests
     public void StartOpensTheMainWindow()
     {
       string title = null;
-      var closer = new Timer { Interval = 50 };
-      closer.Tick += (s, e) =>
+      var program = new System.Threading.Thread(() =>
       {
-        MainWin win = Application.OpenForms.OfType<MainWin>().FirstOrDefault(f => f.Visible);
-        if (win != null)
+        var closer = new Timer { Interval = 50 };
+        closer.Tick += (s, e) =>
         {
-          closer.Stop();
-          title = win.Text;
-          win.Close();
-        }
-      };
-      closer.Start();
-      typeof(MainWin).Assembly.EntryPoint.Invoke(null, new object[0]);
+          MainWin win = Application.OpenForms.OfType<MainWin>().FirstOrDefault(f => f.Visible);
+          if (win != null)
+          {
+            closer.Stop();
+            title = win.Text;
+            win.Close();
+          }
+        };
+        closer.Start();
+        typeof(MainWin).Assembly.EntryPoint.Invoke(null, new object[0]);
+      }) { IsBackground = true };
+      program.Start();
+      Assert.True(program.Join(30000), "Program.Main did not return");
       Assert.Equal("CloneVDI GUI", title);
     }
 

@@ -72,7 +72,8 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.Tests
       get { return (System.Configuration.ApplicationSettingsBase)typeof(MainWin).Assembly.GetType("lorvalia.Ralsanor.CloneVDIGUI.Properties.Settings").GetProperty("Default").GetValue(null, null); }
     }
 
-    // Answers the next boxes and dialogs in turn: a button's text, or a path typed into a file dialog.
+    // Answers the next boxes and dialogs in turn: a button's text, or a path typed into a file dialog;
+    // a box that is not expected is closed.
     protected void Answer(params string[] replies)
     {
       foreach (string reply in replies) answers.Enqueue(reply);
@@ -82,8 +83,13 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.Tests
     {
       if (answered != null && answered.Visible) return;
       answered = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is MainWin) && f.Visible);
-      if (answered == null || answers.Count == 0) return;
+      if (answered == null) return;
       Boxes.Add(answered.Text);
+      if (answers.Count == 0)
+      {
+        answered.Close();
+        return;
+      }
       string reply = answers.Dequeue();
       var buttons = answered.Controls.OfType<Button>();
       if (reply.Contains("/"))
