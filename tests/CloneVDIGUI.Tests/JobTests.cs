@@ -126,7 +126,7 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.Tests
     [Fact]
     public void TheCloneIsRegisteredBefore4()
     {
-      SetVirtualBox("3.2.12", Path.Combine(Repo, "stubs"));
+      SetVirtualBox("3.2.12", Stubs);
       MainWin win = Open();
       Get<ComboBox>(win, "cboVDIPath").Text = Image("x.vdi", "vdi");
       Get<CheckBox>(win, "chkRegisterCloneInVBox").Checked = true;

@@ -18,7 +18,8 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.Tests
   public abstract class ProgramTest : IDisposable
   {
     protected static readonly string Repo = FindRepo(AppDomain.CurrentDomain.BaseDirectory);
-    protected static readonly string Stub = Path.Combine(Repo, "stubs", "VBoxManage.exe");
+    protected static readonly string Stubs = Path.Combine(Repo, "stubs");
+    protected static readonly string Stub = Path.Combine(Stubs, "VBoxManage.exe");
     protected readonly string Dir = Path.Combine(Path.GetTempPath(), "clonevdigui-" + Guid.NewGuid().ToString("N"));
     protected readonly List<string> Boxes = new List<string>();
     private readonly Queue<string> answers = new Queue<string>();
@@ -35,7 +36,7 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.Tests
       Directory.CreateDirectory(Dir);
       Environment.SetEnvironmentVariable("VBOX_USER_HOME", Path.Combine(Dir, "vbox"));
       Setting = string.Empty;
-      SetVirtualBox("4.3.40", Path.Combine(Repo, "stubs"));
+      SetVirtualBox("4.3.40", Stubs);
       answerTimer.Tick += (s, e) => AnswerBox();
       answerTimer.Start();
     }

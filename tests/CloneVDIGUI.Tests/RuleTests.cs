@@ -37,7 +37,7 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.Tests
     [InlineData("2.1.0", false, false, false, true)]
     public void FeaturesFollowTheVersion(string version, bool format, bool variants, bool existing, bool register)
     {
-      SetVirtualBox(version, Path.Combine(Repo, "stubs"));
+      SetVirtualBox(version, Stubs);
       MainWin win = Open();
       Assert.Equal(version == null, Get<Label>(win, "lblVBoxVersionNotFound").Visible);
       Assert.Equal(format, Get<CheckBox>(win, "chkHDFormat").Enabled);
@@ -62,7 +62,7 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.Tests
     [Fact]
     public void CloneArgumentsFrom214To3()
     {
-      SetVirtualBox("2.2.0", Path.Combine(Repo, "stubs"));
+      SetVirtualBox("2.2.0", Stubs);
       MainWin win = Open();
       string source = Image("x.vdi", "vdi");
       Get<ComboBox>(win, "cboVDIPath").Text = source;
@@ -77,7 +77,7 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.Tests
     [Fact]
     public void CloneBefore214UsesClonevdiAndRegistersTheImage()
     {
-      SetVirtualBox("2.1.0", Path.Combine(Repo, "stubs"));
+      SetVirtualBox("2.1.0", Stubs);
       MainWin win = Open();
       string source = Image("x.vdi", "vdi"), target = Path.Combine(Dir, "x_1.vdi");
       Get<ComboBox>(win, "cboVDIPath").Text = source;
