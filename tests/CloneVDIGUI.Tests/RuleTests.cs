@@ -130,6 +130,19 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.Tests
     }
 
     [Fact]
+    public void OutputLargerThanAPipeIsReadWhileVBoxManageRuns()
+    {
+      string manage = Path.Combine(Dir, "VBoxManage.exe");
+      File.WriteAllText(manage, "#!/bin/sh\nseq 5000 | sed 's|^|Location: /disk|' | timeout 10 cat\n");
+      Run("chmod", "+x \"" + manage + "\"");
+      SetVirtualBox("4.3.40", Dir);
+      MainWin win = Open();
+      Assert.Equal(5000, Get<ComboBox>(win, "cboVDIPath").Items.Count);
+      Get<ComboBox>(win, "cboVDIPath").Text = Image("x.vdi", "vdi");
+      Assert.Contains("Location: /disk5000", Clone(win));
+    }
+
+    [Fact]
     public void VBoxManageThatCannotStartShowsErrorBoxes()
     {
       File.WriteAllText(Path.Combine(Dir, "VBoxManage.exe"), "not a program");

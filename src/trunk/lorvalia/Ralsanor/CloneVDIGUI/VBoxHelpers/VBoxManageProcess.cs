@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Threading.Tasks;
 
 namespace lorvalia.Ralsanor.CloneVDIGUI.VBoxHelpers
 {
@@ -21,6 +22,8 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.VBoxHelpers
         }
 
         private ProcessStartInfo startInfo;
+        private Task<string> errorReading;
+        private Task<string> outputReading;
 
         public VBoxManageProcess(string args)
         {
@@ -55,6 +58,7 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.VBoxHelpers
                     result = process.Start();
                     if (result)
                     {
+                        startReading(process);
                         process.WaitForExit();
                         handleProcessResult(process, false);
                         result = ProcessSuccess;
@@ -88,11 +92,18 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.VBoxHelpers
                 process.StartInfo = startInfo;
                 process.EnableRaisingEvents = true;
                 process.Exited += new EventHandler(process_Exited);
-                result = process.Start();
-                if (!result)
+                lock (this)
                 {
-                    ErrorOutput = "Error: no new process was started, already running?";
-                    process.Exited -= new EventHandler(process_Exited);
+                    result = process.Start();
+                    if (!result)
+                    {
+                        ErrorOutput = "Error: no new process was started, already running?";
+                        process.Exited -= new EventHandler(process_Exited);
+                    }
+                    else
+                    {
+                        startReading(process);
+                    }
                 }
             }
             catch (Exception ex)
@@ -107,9 +118,19 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.VBoxHelpers
             return result;
         }
 
+        // Reads both streams while the process runs, so that it never blocks on a full pipe.
+        private void startReading(Process process)
+        {
+            this.errorReading = process.StandardError.ReadToEndAsync();
+            this.outputReading = process.StandardOutput.ReadToEndAsync();
+        }
+
         private void process_Exited(object sender, EventArgs e)
         {
-            handleProcessResult(sender as Process, true);
+            lock (this)
+            {
+                handleProcessResult(sender as Process, true);
+            }
         }
         
         private void handleProcessResult(Process process, bool shouldRaiseProcessExitedEvent)
@@ -122,7 +143,7 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.VBoxHelpers
 
                 try
                 {
-                    this.ErrorOutput = process.StandardError.ReadToEnd();
+                    this.ErrorOutput = this.errorReading.GetAwaiter().GetResult();
                 }
                 catch(Exception ex)
                 {
@@ -131,7 +152,7 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.VBoxHelpers
                 }
                 try
                 {
-                    this.Output = process.StandardOutput.ReadToEnd();
+                    this.Output = this.outputReading.GetAwaiter().GetResult();
                 }
                 catch (Exception ex)
                 {
