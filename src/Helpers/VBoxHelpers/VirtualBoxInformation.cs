@@ -39,9 +39,9 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.VBoxHelpers
         if (_vBoxInstallInfo == null)
         {
           string vbInstallDir = null;
-          var defauktInfos = VBoxInstallInformation.GetDefaultInstallInfos();
+          var defaultInfos = VBoxInstallInformation.GetDefaultInstallInfos();
           VBoxInstallInformation defInstInfo = null;
-          foreach (var info in defauktInfos)
+          foreach (var info in defaultInfos)
           {
             vbInstallDir = info.InstallPath;
             if (!string.IsNullOrEmpty(info.RegistryNode))
@@ -67,7 +67,7 @@ namespace lorvalia.Ralsanor.CloneVDIGUI.VBoxHelpers
           }
           if (defInstInfo == null)
           {
-            vbInstallDir = defauktInfos[0].InstallPath;
+            vbInstallDir = defaultInfos[0].InstallPath;
             defInstInfo = new VBoxInstallInformation("unknown", null, vbInstallDir);
           }
           _vBoxInstallInfo = defInstInfo;
