@@ -58,11 +58,11 @@ namespace lorvalia.Ralsanor.CloneVDIGUI {
 
 
         private void enableFeaturesOnVersion() {
-            bool isBackwardVersion = VirtualBoxInformation.CheckMinVersion(VirtualBoxInformation.VERSION_2_1_4);
+            bool isVersionWithCloneHD = VirtualBoxInformation.CheckMinVersion(VirtualBoxInformation.VERSION_2_1_4);
             bool isVersionWithVariants = VirtualBoxInformation.CheckMinVersion(VirtualBoxInformation.VERSION_3_0);
             bool isVersionWithMediumManager = VirtualBoxInformation.CheckMinVersion(VirtualBoxInformation.VERSION_4_0);
 
-            chkHDFormat.Enabled = isBackwardVersion;
+            chkHDFormat.Enabled = isVersionWithCloneHD;
 
             groupVariantFlags.Enabled = isVersionWithVariants;
             groupRegisterInVBox.Tag = isVersionWithMediumManager ? false : isVersionWithVariants;
@@ -238,8 +238,8 @@ namespace lorvalia.Ralsanor.CloneVDIGUI {
             if (!this.chkExisting.Checked) {
                 string driveName = target.Substring(0, 1);
                 try {
-                    DriveInfo sourceDrive = new DriveInfo(driveName);
-                    long freeSpace = sourceDrive.AvailableFreeSpace;
+                    DriveInfo targetDrive = new DriveInfo(driveName);
+                    long freeSpace = targetDrive.AvailableFreeSpace;
                     long neededSpace = new FileInfo(source).Length;
                     if (freeSpace <= neededSpace) {
                         string freeSpaceHumanReadable = MainWin.getFileSizeFormatted(freeSpace);
@@ -334,24 +334,24 @@ namespace lorvalia.Ralsanor.CloneVDIGUI {
         }
 
 
-        private static string getFileSizeFormatted(long sourceFileSize) {
+        private static string getFileSizeFormatted(long size) {
             String human = String.Empty;
-            double humanVal = sourceFileSize;
+            double humanVal = size;
             long K = 1024;
             long M = K * 1024;
             long G = M * 1024;
             long T = G * 1024;
-            if (sourceFileSize > 0) {
-                if (sourceFileSize > T) {
+            if (size > 0) {
+                if (size > T) {
                     human = "T";
                     humanVal /= T;
-                } else if (sourceFileSize > G) {
+                } else if (size > G) {
                     human = "G";
                     humanVal /= G;
-                } else if (sourceFileSize > M) {
+                } else if (size > M) {
                     human = "M";
                     humanVal /= (double)M;
-                } else if (sourceFileSize > K) {
+                } else if (size > K) {
                     human = "K";
                     humanVal /= (double)K;
                 }
