@@ -350,10 +350,10 @@ namespace lorvalia.Ralsanor.CloneVDIGUI {
                     humanVal /= G;
                 } else if (size > M) {
                     human = "M";
-                    humanVal /= (double)M;
+                    humanVal /= M;
                 } else if (size > K) {
                     human = "K";
-                    humanVal /= (double)K;
+                    humanVal /= K;
                 }
             }
             return String.Format(CultureInfo.InvariantCulture, "{0:0.00} {1}B", humanVal, human);
@@ -362,8 +362,7 @@ namespace lorvalia.Ralsanor.CloneVDIGUI {
 
         private void cloneProc_ProcessExited(object sender, EventArgs e) {
             if (this.InvokeRequired) {
-                EventHandler cloneProc_ProcessExitedDelegate = new EventHandler(this.cloneProc_ProcessExited);
-                this.Invoke(cloneProc_ProcessExitedDelegate, new object[] { sender, e });
+                this.Invoke(new EventHandler(this.cloneProc_ProcessExited), new object[] { sender, e });
             } else {
                 VBoxManageProcess cloneProc = sender as VBoxManageProcess;
                 if (cloneProc != null) {
